@@ -18,6 +18,7 @@ static class Game
     {
         Environment.SetEnvironmentVariable("SPRINTBALL_PREFS", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
         prefs?.Invoke();
+        UnityEngine.Random.InitState(1);
         Restart();
     }
 
@@ -49,6 +50,27 @@ static class Game
             Console.SetOut(console);
         }
         return output.ToString();
+    }
+
+    // Starts a run from the menu: Play, then the camera's 1.3 s start.
+    public static GameObject Play()
+    {
+        Do("click Play", "wait 2.7");
+        return GameObject.Find("Player");
+    }
+
+    // Steers the ball along the path with touches, a frame at a time, as a player would.
+    public static void Steer(float seconds, Func<bool> until = null)
+    {
+        for (int i = 0; i < seconds / Engine.FrameTime && until?.Invoke() != true; i++)
+        {
+            var player = GameObject.Find("Player");
+            var ball = player.transform.position + player.GetComponent<Rigidbody>().velocity * 0.3f;
+            var next = UnityEngine.Object.FindObjectsOfType<BoxCollider>().Where(c => c.tag == "Tile" && !c.isTrigger && c.transform.position.z > ball.z)
+                .OrderBy(c => Math.Abs(c.transform.position.z - ball.z - 1.5f)).First().transform.position;
+            Do(next.x < ball.x - 0.3f ? "touch left" : next.x > ball.x + 0.3f ? "touch right" : "touch none", "wait 0.02");
+        }
+        Do("touch none");
     }
 
     public static bool Shown(string name) => GameObject.Find(name) != null;
