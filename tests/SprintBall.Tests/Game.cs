@@ -73,6 +73,9 @@ static class Game
         Do("touch none");
     }
 
+    // Rolls the ball off the side of the path.
+    public static void Fall() => Do("touch left", "wait 2", "touch none");
+
     public static bool Shown(string name) => GameObject.Find(name) != null;
 
     public static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
