@@ -18,6 +18,7 @@ public static class Host
     {
         Scenes.Register();
         SceneManager.LoadScene("MainMenu");
+        Engine.Frame(); // the first two frames, before a player could touch the screen
         Engine.Frame();
     }
 

@@ -14,7 +14,6 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequest
     {
-        private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         private string url;
         private HttpResponseMessage response;
 
@@ -24,6 +23,7 @@ namespace UnityEngine.Networking
         {
             try
             {
+                using var client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
                 response = client.GetAsync(url).GetAwaiter().GetResult();
             }
             catch (Exception e) when (e is HttpRequestException || e is TaskCanceledException)

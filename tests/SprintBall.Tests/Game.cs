@@ -14,6 +14,10 @@ using Xunit;
 // plays typed commands through the example host.
 static class Game
 {
+    // No test reaches the internet: the web requests go to a proxy on this machine, by default a
+    // port with nothing behind it.
+    public static string Proxy = "http://127.0.0.1:9";
+
     public static void Start(Action prefs = null)
     {
         Environment.SetEnvironmentVariable("SPRINTBALL_PREFS", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
@@ -25,7 +29,7 @@ static class Game
     // Starts the program again, with the PlayerPrefs that it left.
     public static void Restart()
     {
-        HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:9"); // no test reaches the internet
+        HttpClient.DefaultProxy = new WebProxy(Proxy);
         Advertisement.ready = true;
         UnityPurchasing.storePays = false;
         Leaderboards.onMenuScene = 1;
