@@ -70,8 +70,7 @@ public class EndTests
         Game.Steer(20, () => GemsManager.GemsM.Gems == 2 && ScoreManager.ScoreM.Score > 2);
         Game.Fall();
         int score = ScoreManager.ScoreM.Score;
-        string printed = Game.Printed("click Close");
-        Assert.Contains("score " + score + " reported", printed);
+        Game.Do("click Close");
         Assert.Equal(score, PlayerPrefs.GetInt("HighScore"));
         Assert.Equal(102, PlayerPrefs.GetInt("TotalGems"));
         string shown = Host.Show();

@@ -40,14 +40,16 @@ static class Game
 
     public static string Do(params string[] commands) => string.Concat(commands.Select(Host.Execute));
 
-    public static string Printed(params string[] commands)
+    public static string Printed(params string[] commands) => Printed(() => Do(commands));
+
+    public static string Printed(Action play)
     {
         var output = new StringWriter();
         var console = Console.Out;
         Console.SetOut(output);
         try
         {
-            Do(commands);
+            play();
         }
         finally
         {
