@@ -274,7 +274,7 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public float mass = 1, drag;
+        public float drag;
         public bool useGravity = true;
         private bool kinematic;
         internal Vector3 force;
@@ -313,7 +313,7 @@ namespace UnityEngine
     // and get OnTriggerEnter/OnTriggerExit when their collider starts or stops overlapping a trigger.
     public static class Physics
     {
-        public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+        private static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
 
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) => Cast(origin, direction, maxDistance, out _);
         public static bool Raycast(Ray ray, out RaycastHit hit) => Cast(ray.origin, ray.direction, float.PositiveInfinity, out hit);
@@ -353,7 +353,7 @@ namespace UnityEngine
                 var own = body.GetComponent<Collider>();
                 if (!body.isKinematic)
                 {
-                    Vector3 v = (body.velocity + (body.force * (1 / body.mass) + (body.useGravity ? gravity : Vector3.zero)) * dt) * Math.Max(0, 1 - body.drag * dt);
+                    Vector3 v = (body.velocity + (body.force + (body.useGravity ? gravity : Vector3.zero)) * dt) * Math.Max(0, 1 - body.drag * dt);
                     float bottom = own.bounds.min.y;
                     body.transform.position += v * dt;
                     foreach (var c in colliders)
