@@ -35,9 +35,10 @@ public class RunTests
 
         Game.Do("touch left", "wait 1.5", "touch none");
         Assert.True(Game.Shown("InBetween"));
-        var stayed = camera.position;
+        var particles = GameObject.Find("Particle System").transform;
+        var stayed = (camera.position, particles.position);
         Game.Do("wait 1");
-        Assert.Equal(stayed, camera.position);
+        Assert.Equal(stayed, (camera.position, particles.position));
     }
 
     [Fact]
