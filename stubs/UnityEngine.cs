@@ -67,7 +67,7 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public float distance;
+        internal float distance;
     }
 
     public struct Touch
@@ -198,7 +198,8 @@ namespace UnityEngine
 
     public class Transform : Component
     {
-        public Vector3 localPosition, eulerAngles;
+        private Vector3 localPosition;
+        public Vector3 eulerAngles;
         public Vector3 localScale = Vector3.one;
         internal List<Transform> children = new List<Transform>();
         public Transform parent { get; internal set; }
