@@ -81,7 +81,18 @@ public static class Host
             Write(root, 0, text);
         var player = GameObject.Find("Player");
         if (player != null)
-            text.AppendLine("Player at " + player.transform.position);
+        {
+            var material = player.GetComponent<Renderer>().material;
+            var c = material.color;
+            text.AppendLine("Player at " + player.transform.position + ", " + (material.mainTexture != null ? "texture " + material.mainTexture.name
+                : $"colour ({Math.Round(c.r * 255)}, {Math.Round(c.g * 255)}, {Math.Round(c.b * 255)})"));
+            // The next five tiles beyond the ball, nearest first, and the gems still on them.
+            var all = Object.FindObjectsOfType<Transform>();
+            var gems = all.Where(t => t.tag == "Pickup").Select(t => (t.position.x, t.position.z)).ToList();
+            var ahead = all.Where(t => t.tag == "Tile" && t.position.z > player.transform.position.z).OrderBy(t => t.position.z).Take(5);
+            text.AppendLine("Path ahead: " + string.Join(", ", ahead.Select(t => FormattableString.Invariant($"({t.position.x}, {t.position.z})")
+                + (gems.Contains((t.position.x, t.position.z)) ? " gem" : ""))));
+        }
         return text.ToString();
     }
 

@@ -165,8 +165,8 @@ public static class Scenes
         player.AddComponent<SphereCollider>();
         player.AddComponent<Rigidbody>().drag = 1;
         player.AddComponent<Renderer>();
-        player.AddComponent<AudioSource>(); // the gem's sound
-        player.AddComponent<AudioSource>(); // the music
+        player.AddComponent<AudioSource>().clip = new AudioClip("the gem's sound");
+        player.AddComponent<AudioSource>().clip = new AudioClip("the music");
         var ball = player.AddComponent<PlayerScript>();
         ball.player = player;
         ball.ballImages = Textures("BallTexture", 24).Skip(12).ToArray();

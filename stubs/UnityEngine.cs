@@ -266,10 +266,23 @@ namespace UnityEngine
         public bool isInitialized => gameObject.activeInHierarchy;
     }
 
+    public class AudioClip : Object
+    {
+        // A blank placeholder: only its name.
+        public AudioClip(string name) { this.name = name; }
+    }
+
+    // No speaker here: a sound that starts is printed.
     public class AudioSource : Behaviour
     {
+        public AudioClip clip;
         public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
+
+        public void Play()
+        {
+            isPlaying = true;
+            Console.WriteLine("Sound: " + clip?.name + " plays");
+        }
     }
 
     public class Rigidbody : Component
