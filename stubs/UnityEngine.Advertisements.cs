@@ -1,5 +1,5 @@
 // Stand-in for Unity Ads (UnityEngine.Advertisements); not Unity's code. There is no ad network here:
-// an ad is ready and, when shown, is watched to the end. A test may make it not ready.
+// an ad is ready and, when shown, is watched to the end. A test may make it not ready, or skipped.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -14,13 +14,14 @@ namespace UnityEngine.Advertisements
     public static class Advertisement
     {
         public static bool ready = true;
+        public static ShowResult result = ShowResult.Finished;
 
         public static bool IsReady() => ready;
 
         public static void Show(string placementId, ShowOptions options)
         {
-            Console.WriteLine("Unity Ads: ad " + placementId + " shown and watched to the end");
-            options.resultCallback(ShowResult.Finished);
+            Console.WriteLine("Unity Ads: ad " + placementId + " shown: " + result);
+            options.resultCallback(result);
         }
     }
 }

@@ -47,12 +47,14 @@ public class EndTests
     }
 
     [Theory]
-    [InlineData(0, "", true, 3)]
-    [InlineData(2, "", false, 1)]
-    [InlineData(0, "adsRemoved", false, 0)]
-    public void CloseEndsTheRunWithAnAdEveryFourthTimeUnlessAdsAreRemoved(int count, string noAds, bool ad, int next)
+    [InlineData(0, "", true, 3, ShowResult.Finished)]
+    [InlineData(0, "", true, 3, ShowResult.Skipped)]
+    [InlineData(2, "", false, 1, ShowResult.Finished)]
+    [InlineData(0, "adsRemoved", false, 0, ShowResult.Finished)]
+    public void CloseEndsTheRunWithAnAdEveryFourthTimeUnlessAdsAreRemoved(int count, string noAds, bool ad, int next, ShowResult result)
     {
         Game.Start(() => { PlayerPrefs.SetInt("time_Ads_number", count); PlayerPrefs.SetString("noAds", noAds); });
+        Advertisement.result = result;
         Game.Play();
         Game.Fall();
         Assert.Equal(ad, Game.Printed("click Close").Contains("Unity Ads"));

@@ -31,6 +31,7 @@ static class Game
     {
         HttpClient.DefaultProxy = new WebProxy(Proxy);
         Advertisement.ready = true;
+        Advertisement.result = ShowResult.Finished;
         UnityPurchasing.storePays = false;
         Leaderboards.onMenuScene = 1;
         Input.SetTouch(null);

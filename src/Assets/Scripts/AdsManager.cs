@@ -45,6 +45,8 @@ public class AdsManager : MonoBehaviour
             Debug.LogError("Video failed to show");
 
         }
+        if (result != ShowResult.Finished && rewardType.Equals("gameOver"))
+            this.gameObject.GetComponent<InBetween>().EndGame();
     }
 
     public bool adNotAvailable()
