@@ -92,12 +92,12 @@ public class PlayerScript : MonoBehaviour
     void FixedUpdate()
     {
 
-        if (PlayerPrefs.GetString("move").ToString() == "leftright" && isGrounded())
+        if (PlayerPrefs.GetString("move") == "leftright" && isGrounded())
         {
             CalculateSpeed();
             LeftRightMove();
         }
-        else if (PlayerPrefs.GetString("move").ToString() == "gyroscope" && isGrounded())
+        else if (PlayerPrefs.GetString("move") == "gyroscope" && isGrounded())
         {
             GyroscopeMove();
         }
